@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FontPos : MonoBehaviour {
+	
+	void Start(){
+	}
+	
+	void Update() {
+	
+	}
+}

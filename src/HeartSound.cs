@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HeartSound : MonoBehaviour
+{
+    public void PlayHeartSound()
+    {
+        AudioController.Play("st03_heart");
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class OpenSound : MonoBehaviour {
+		
+	public void PlayOpenSound () {		
+	}
+	
+}

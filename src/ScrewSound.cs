@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ScrewSound : MonoBehaviour
+{
+    public void PlayScrewSound()
+    {
+        AudioController.Play("st04_gear");
+    }
+}
