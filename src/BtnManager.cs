@@ -82,7 +82,7 @@ public class BtnManager : MonoBehaviour
     public void GoClear()
     {
         AudioController.Play("btn_clear");
-        GM.StageClear();
+        GM.StartCoroutine("StageClear");
     }
 
     public void GoNext()

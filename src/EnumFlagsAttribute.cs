@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// フラグのenumをインスペクタでマスク表示するための属性
+/// </summary>
+public class EnumFlagsAttribute : PropertyAttribute
+{
+}

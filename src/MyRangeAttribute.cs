@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// インスペクタでスライダー表示するための属性
+/// </summary>
+public class MyRangeAttribute : PropertyAttribute
+{
+	public readonly float min;
+	public readonly float max;
+
+	public MyRangeAttribute(float min, float max)
+	{
+		this.min = min;
+		this.max = max;
+	}
+}

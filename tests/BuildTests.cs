@@ -1,0 +1,25 @@
+// Issue 2: a stage played through the game's own code on the engine stand-in.
+using UnityEngine;
+using Xunit;
+
+public class BuildTests
+{
+	[Fact]
+	public void St05ClearsWithTheAnswerAndSavesProgress()
+	{
+		Play.Start("st05");
+		Play.Do("wait 2", "tap Input_01", "tap Input_03", "tap Input_03", "tap Input_04", "tap Input_04", "tap Input_04", "wait 5", "tap Clear_Btn", "wait 5");
+		Assert.Equal("Clear", PlayerPrefs.GetString("ClearStage5"));
+		Assert.Equal(5, PlayerPrefs.GetInt("StageNo5"));
+	}
+
+	[Fact]
+	public void St05WrongTogglesSaveNothing()
+	{
+		Play.Start("st05");
+		Play.Do("wait 2", "tap Input_01", "tap Input_02", "tap Input_04", "wait 5");
+		Assert.False(Play.Logged("play btn_imp"));	// the stage-clear sequence never starts
+		Assert.False(PlayerPrefs.HasKey("ClearStage5"));
+		Assert.False(PlayerPrefs.HasKey("StageNo5"));
+	}
+}
