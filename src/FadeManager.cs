@@ -114,7 +114,7 @@ public class FadeManager : Singleton<FadeManager>
     }
     private void _SetActive(bool active, float alpha)
     {
-        ngui.SetActive(true);
+        ngui.SetActive(active);
         ngui.SetColor(alpha);
     }
     

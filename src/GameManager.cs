@@ -1091,7 +1091,7 @@ public class GameManager : MonoBehaviour {
 	public void SerifuChange()
 	{
 		TextActction(SM.SetAction());
-		SM.TextChange(0);
+		SM.TextChange(SM.text_cnt);
 	}
 	
 	void TextActction(string eve)

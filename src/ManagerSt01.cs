@@ -34,6 +34,8 @@ public class ManagerSt01 : GameManager
     protected override void StageStart()
     {
         tute.once = 0;
+        input.max = 5;
+        for (int i = 1; i <= 6; i++) input.sprt[i] = GameObject.Find("Light_Input_0" + i).GetComponent<tk2dSprite>();
         BtnInit();
         tool.top.SetActive(false);
         StartCoroutine("_Start");

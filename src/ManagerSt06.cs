@@ -37,6 +37,7 @@ public class ManagerSt06 : GameManager {
 	static Dictionary<string, int> jr = null;
 	
 	protected override void StageStart(){
+		input.max = 4;
 		BtnInit();
 		StartCoroutine("_Start");
 	}

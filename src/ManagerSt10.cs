@@ -47,6 +47,7 @@ public class ManagerSt10 : GameManager {
 	
 	
 	protected override void StageStart(){
+		input.max = 5;
 		BtnInit();		
 		StartCoroutine("_Start");
 	}

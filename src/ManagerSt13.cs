@@ -57,6 +57,7 @@ public class ManagerSt13 : GameManager
 	 */
 	protected override void StageStart ()
 	{
+		input.max = 5;
 		BtnInit();
 		StartCoroutine ("_Start");
 	}
@@ -138,7 +139,7 @@ public class ManagerSt13 : GameManager
 		
 		if(hint02.shelf_up && !hint02.skull_once)
 		{
-			hint01.sparkle_anim.Stop("Sparkle");
+			hint02.sparkle_anim.Stop("Sparkle");
 			hint02.shelf_up = false;
 		}
 

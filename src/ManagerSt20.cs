@@ -27,6 +27,7 @@ public class ManagerSt20 : GameManager {
 
 	protected override void StageStart() {
 		BtnInit ();
+		input.max = 5;
 		StartCoroutine ("_Start");
 	}
 	

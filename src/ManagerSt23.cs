@@ -30,6 +30,7 @@ public class ManagerSt23 : GameManager {
 	public Hint02 hint02;
 
 	protected override void StageStart() {
+		input.max = 4;
 		StartCoroutine ("_Start");
 	}
 	

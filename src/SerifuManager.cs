@@ -71,11 +71,11 @@ public class SerifuManager : MonoBehaviour {
 		}
 	}
 	
-	void InvokeTapShow(string name) {											//// タップボタンを表示する
+	void InvokeTapShow() {														//// タップボタンを表示する
 		btn_tap.SetActive(true);
 	}
 	
-	void InvokeCloseShow(string name) {											//// アップスクリーンを閉じるボタン表示
+	void InvokeCloseShow() {													//// アップスクリーンを閉じるボタン表示
 		upscreen_close.SetActive (true);
 	}
 	

@@ -193,7 +193,7 @@ public class SoundManager : Singleton<SoundManager> {
   // SE停止
   public void StopSE(string arg_name) {
     foreach(AudioSource source in this.se_source) {
-      if(source.clip.name == arg_name) {
+      if(source.clip != null && source.clip.name == arg_name) {
         source.Stop();
       }
     }

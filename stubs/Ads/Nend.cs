@@ -159,13 +159,13 @@ namespace NendUnityPlugin.AD
 	public class NendAdInterstitial
 	{
 		static NendAdInterstitial instance;
-		static float seen;	// the last Time.time looked at
+		static int world;	// the engine's world the instance belongs to
 
-		// A new world (time back to 0) gets a new interstitial, so the old world's handlers go.
+		// A new world gets a new interstitial, so the old world's handlers go.
 		public static NendAdInterstitial Instance {
 			get {
-				if (instance == null || Time.time < seen) instance = new NendAdInterstitial();
-				seen = Time.time;
+				if (instance == null || world != StandIn.Engine.World) instance = new NendAdInterstitial();
+				world = StandIn.Engine.World;
 				return instance;
 			}
 		}

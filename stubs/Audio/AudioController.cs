@@ -28,20 +28,20 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
 	static string music;	// null when no music plays
 	static float pausedAt = -1f;	// Time.time of PauseAll, -1 when not paused
 	static float pausedFor;	// game time spent paused, which the sounds don't count
-	static float seen;	// the last Time.time looked at
+	static int world;	// the engine's world this state belongs to
 
-	// Audio time: game time less the time spent paused. A new world (time back to 0) starts silent.
+	// Audio time: game time less the time spent paused. A new world starts silent.
 	static float Now()
 	{
 		float t = Time.time;
-		if (t < seen) {
+		if (world != StandIn.Engine.World) {
 			sounds.Clear();
 			items.Clear();
 			music = null;
 			pausedAt = -1f;
 			pausedFor = 0f;
 		}
-		seen = t;
+		world = StandIn.Engine.World;
 		return (pausedAt >= 0f ? pausedAt : t) - pausedFor;
 	}
 

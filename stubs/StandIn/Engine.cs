@@ -14,6 +14,7 @@ namespace StandIn
 		public static string ServerUrl = System.Environment.GetEnvironmentVariable("GAME_SERVER") ?? "http://127.0.0.1:5080";
 
 		static string prefsFile;
+		internal static int World;	// counts Reset(): stand-ins holding static state start afresh in a new world
 
 		// PlayerPrefs are loaded from this file when it is set, and saved to it after each Set.
 		public static string PrefsFile
@@ -81,6 +82,7 @@ namespace StandIn
 			Touches = new List<Touch>();
 			UnityEngine.Random.generator = new System.Random(1);
 			Log.Clear();
+			World++;
 		}
 
 		static bool Live(MonoBehaviour mb) { return !mb.isDestroyed && mb.awoken && mb.gameObject.activeInHierarchy; }
@@ -88,6 +90,7 @@ namespace StandIn
 		// Start (for behaviours live before this frame), the tap, Update, animations, coroutines, Invokes, the frame's end.
 		static void RunFrame(bool tap, GameObject tapped)
 		{
+			Runtime.DestroyDue();
 			WWW.FinishAll();
 			Runtime.frame++;
 			Runtime.time = (float)(Runtime.frame * (double)FrameTime);

@@ -117,12 +117,7 @@ namespace UnityEngine
 		// Deferred destroys that are due, then a pending scene load (the end of a frame).
 		internal static void EndOfFrame()
 		{
-			foreach(KeyValuePair<Object, float> d in destroys.ToArray())
-			{
-				if(d.Value > time + 1e-4f) continue;
-				destroys.Remove(d);
-				DestroyNow(d.Key);
-			}
+			DestroyDue();
 			if(pendingLevel == null) return;
 			string level = pendingLevel;
 			pendingLevel = null;
@@ -131,6 +126,17 @@ namespace UnityEngine
 			StandIn.Engine.Print("[scene] " + level);
 			try { scenes[level](); }
 			catch(System.Exception e) { Debug.LogException(e); }
+		}
+
+		// Also run before a frame: what was destroyed between frames (by the host, or a scene's Awake) is gone before Start, as in Unity.
+		internal static void DestroyDue()
+		{
+			foreach(KeyValuePair<Object, float> d in destroys.ToArray())
+			{
+				if(d.Value > time + 1e-4f) continue;
+				destroys.Remove(d);
+				DestroyNow(d.Key);
+			}
 		}
 
 		internal static void RequestLoad(string name)

@@ -1,0 +1,97 @@
+// Issue 7: the game's server calls, answered by the server stand-in started here on a free loopback port.
+using System;
+using GameServer;
+using PririVan;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class ServerTests : IDisposable
+{
+	readonly string saved = Engine.ServerUrl;
+	Microsoft.AspNetCore.Builder.WebApplication server = GameServerHost.Start(0);
+
+	public ServerTests() { Engine.ServerUrl = GameServerHost.Url(server); }
+
+	public void Dispose()
+	{
+		if (server != null) GameServerHost.Stop(server);
+		Engine.ServerUrl = saved;
+	}
+
+	// Runs a routine as a coroutine of the scene's manager, as the game would, then lets a second of game time pass.
+	static void Run(System.Collections.IEnumerator routine)
+	{
+		UnityEngine.Object.FindObjectOfType<GameManager>().StartCoroutine(routine);
+		Play.Do("wait 1");
+	}
+
+	[Fact]
+	public void ClearingAStagePostsItsNumber()
+	{
+		Play.Start("st05");
+		Play.Do("wait 2", "tap Input_01", "tap Input_03", "tap Input_03", "tap Input_04", "tap Input_04", "tap Input_04", "wait 5", "tap Clear_Btn", "wait 5");
+		Assert.True(Play.Logged("[www] POST http://api.example/escape/clear_update.php"));
+		Assert.Equal(new[] { 5 }, GameServerHost.Cleared);
+	}
+
+	[Fact]
+	public void InstallCheckStoresTheCookieAndFailsWithoutServer()
+	{
+		Play.Start("Title");
+		Run(InstallCheck.IEexecution());
+		string cookie = PlayerPrefs.GetString("クッキー");
+		Assert.True(InstallCheck.IsDone);
+		Assert.Equal(32, Convert.FromBase64String(cookie).Length);	// "sm" + 20 hex, AES-encrypted
+		Assert.Equal(new[] { cookie }, GameServerHost.Installed);
+
+		GameServerHost.Stop(server);
+		server = null;
+		Run(InstallCheck.IEexecution());
+		Assert.False(InstallCheck.IsDone);
+		Assert.True(Play.Logged("[warning] InstallCheck--->"));
+		Assert.Equal(cookie, PlayerPrefs.GetString("クッキー"));
+	}
+
+	[Fact]
+	public void RequestsRunTheirActions()
+	{
+		int ok = 0, failed = 0;
+		DataTransmission.SuccessAction = () => ok++;
+		DataTransmission.ErrAction = () => failed++;
+		Play.Start("Title");
+		Run(DataTransmission.IInstallCheck(true, new GetData("stage", 3)));
+		Assert.True(Play.Logged("[log] ok hash=000000000000 os=android stage=3"));
+		Run(DataTransmission.IPostRequest(ServerExamination.BaseURL + "installcheck.php", true, new PostData("aid", "a1"), new PostData("unique_id", "u1")));
+		Assert.Equal(new[] { "u1" }, GameServerHost.Installed);
+		Assert.Equal(2, ok);
+		Run(DataTransmission.LogToServer(false));	// no clearstage: refused
+		Assert.Equal(1, failed);
+		Assert.True(Play.Logged("[warning] DataTransmission-->IPostRequest Warning!!! 400"));
+		DataTransmission.SuccessAction = DataTransmission.ErrAction = null;
+	}
+
+	[Fact]
+	public void TweetHoldsTheServersTextForMyScore()
+	{
+		Play.Start("Title");
+		PlayerPrefs.SetInt("MyScore", 12);
+		GameObject button = new GameObject("TwitterBtn");
+		button.AddComponent<TwitterBtn>();
+		button.SendMessage("SendTwitterBtn");	// the button's message
+		Play.Do("wait 1");
+		Assert.True(Play.Logged("[url] open https://twitter.com/intent/tweet?&text=" + WWW.EscapeURL("ステージ12まで")));
+	}
+
+	[Fact]
+	public void ReviewReportAndPromoOpenTheirPages()
+	{
+		Play.Start("Title", "reviewurl", "http://store.example/app?id=9");
+		new GameObject("Review").AddComponent<Review>();
+		Play.Do("wait 0.1", "press Review.PreReview", "press Review.PreReport", "press Review.PreAsobi");
+		Assert.True(Play.Logged("[url] open http://store.example/app?id=9"));
+		Assert.Equal(1, PlayerPrefs.GetInt("ReviewFin"));
+		Assert.True(Play.Logged("[url] open mailto:support@mail.example?subject=Yume%EF%BC%9A%E4%B8%8D%E5%85%B7%E5%90%88%E5%A0%B1%E5%91%8Aver101"));
+		Assert.True(Play.Logged("[url] open http://apps.example/promo"));
+	}
+}
