@@ -184,6 +184,23 @@ public class ComponentTests : System.IDisposable
 		Assert.Equal(0.333f, DeviceInfo.DpiRatio);
 		Assert.Equal(3f, DeviceInfo.WebDpiRatio);
 		Assert.False(DeviceInfo.IsTablet);
+
+		// A 10-inch xhdpi tablet: the same reading gives its ratios, saves them, and the diagonal makes it a tablet.
+		System.Reflection.MethodInfo read = typeof(DeviceInfo).GetMethod("GetDispInfo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+		StandIn.Device.widthPixels = 1600; StandIn.Device.heightPixels = 2560; StandIn.Device.densityDpi = 320; StandIn.Device.xdpi = StandIn.Device.ydpi = 300f;
+		try
+		{
+			read.Invoke(null, null);
+			Assert.Equal(0.5f, PlayerPrefs.GetFloat("DpiRatio"));
+			Assert.Equal(2f, PlayerPrefs.GetFloat("WebDpiRatio"));
+			Assert.Equal("true", PlayerPrefs.GetString("istablet"));
+			Assert.True(DeviceInfo.IsTablet);
+		}
+		finally
+		{
+			StandIn.Device.widthPixels = 1080; StandIn.Device.heightPixels = 1920; StandIn.Device.densityDpi = 480; StandIn.Device.xdpi = StandIn.Device.ydpi = 480f;
+			read.Invoke(null, null);
+		}
 	}
 
 	[Fact]
