@@ -20,18 +20,25 @@ public static class Commands
 		if (words.Length == 0 || words[0].StartsWith("#"))
 			return true;
 		string arg = words.Length > 1 ? words[1].Trim() : "";
-		switch (words[0])
+		try
 		{
-			case "tap": Engine.Tap(arg); break;
-			case "press": Press(arg); break;
-			case "wait": Engine.Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
-			case "tilt": Engine.Tilt(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); Engine.Frame(); break;
-			case "pause": Engine.Pause(true); Engine.Frame(); break;
-			case "resume": Engine.Pause(false); Engine.Frame(); break;
-			case "load": Engine.Load(arg); break;
-			case "prefs": Prefs(); break;
-			case "quit": return false;
-			default: Engine.Print("unknown command: " + words[0] + " (" + Help + ")"); break;
+			switch (words[0])
+			{
+				case "tap": Engine.Tap(arg); break;
+				case "press": Press(arg); break;
+				case "wait": Engine.Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+				case "tilt": Engine.Tilt(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); Engine.Frame(); break;
+				case "pause": Engine.Pause(true); Engine.Frame(); break;
+				case "resume": Engine.Pause(false); Engine.Frame(); break;
+				case "load": Engine.Load(arg); break;
+				case "prefs": Prefs(); break;
+				case "quit": return false;
+				default: Engine.Print("unknown command: " + words[0] + " (" + Help + ")"); break;
+			}
+		}
+		catch (FormatException)
+		{
+			Engine.Print("not a number: " + arg);
 		}
 		return true;
 	}
