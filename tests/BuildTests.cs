@@ -9,10 +9,7 @@ public class BuildTests
 	{
 		Play.Start("st05");
 		Play.Do("wait 2", "tap Input_01", "tap Input_03", "tap Input_03", "tap Input_04", "tap Input_04", "tap Input_04", "wait 5");
-		Assert.True(Play.Logged("play btn_imp"));	// the stage-clear sequence has started
-		Play.Do("tap Clear_Btn", "wait 5");
-		Assert.Equal("Clear", PlayerPrefs.GetString("ClearStage5"));
-		Assert.Equal(5, PlayerPrefs.GetInt("StageNo5"));
+		Play.TapClear(5);
 	}
 
 	[Fact]

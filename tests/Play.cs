@@ -1,6 +1,7 @@
 // Test helper: a fresh world with the program's scenes, driven by the program's own commands.
 using StandIn;
 using UnityEngine;
+using Xunit;
 
 public static class Play
 {
@@ -14,11 +15,32 @@ public static class Play
 		Engine.Load(scene);
 	}
 
-	// Runs the program's commands, one a string.
+	// Runs the program's commands, one a string; "tap X*3" is the command three times.
 	public static void Do(params string[] commands)
 	{
 		foreach (string command in commands)
-			Commands.Run(command);
+		{
+			string[] part = command.Split('*');
+			for (int i = 0; i < (part.Length > 1 ? int.Parse(part[1]) : 1); i++)
+				Commands.Run(part[0]);
+		}
+	}
+
+	// Stage N's own clear sequence has started (its btn_imp: in a blank scene a bare Clear_Btn tap would save too);
+	// then the clear button saves the clear.
+	public static void TapClear(int n)
+	{
+		Assert.True(Logged("play btn_imp"));
+		Do("tap Clear_Btn", "wait 6");
+		Saved(n);
+	}
+
+	// Stage N's clear is saved.
+	public static void Saved(int n)
+	{
+		Assert.Equal("Clear", PlayerPrefs.GetString("ClearStage" + n));
+		Assert.Equal(n, PlayerPrefs.GetInt("StageNo" + n));
+		Assert.Equal(n, PlayerPrefs.GetInt("MyScore"));
 	}
 
 	// True when the log has a line containing TEXT.

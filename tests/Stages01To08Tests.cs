@@ -1,29 +1,19 @@
 // Issue 4: stages 01-08 (st05 is in BuildTests) cleared in the program from their start, by the taps, presses and waits
 // their code asks for; then Clear_Btn saves the progress.
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class Stages01To08Tests
 {
-	// Plays PATH in stage N: the stage-clear sequence must start (btn_imp), then Clear_Btn saves the clear.
-	static void Clears(int n, params string[] path)
-	{
-		Play.Do(path);
-		Assert.True(Play.Logged("play btn_imp"));
-		Play.Do("tap Clear_Btn", "wait 1");
-		Assert.Equal("Clear", PlayerPrefs.GetString("ClearStage" + n));
-		Assert.Equal(n, PlayerPrefs.GetInt("StageNo" + n));
-		Assert.Equal(n, PlayerPrefs.GetInt("MyScore"));
-	}
-
 	static readonly string[] St01Code = { "tap Light_Input_06", "tap Light_Input_03", "tap Light_Input_05", "tap Light_Input_02", "tap Light_Input_01", "wait 5" };
 
 	[Fact]
 	public void St01ClearsWithTheMonitorCode()
 	{
 		Play.Start("st01");
-		Clears(1, new[] { "wait 8", "tap Bg01_Door01", "press BtnManager.PreRightMove", "wait 2", "tap Bg03_Monitor", "wait 6", "press BtnManager.PreBackBtn", "tap Bg03_Light" }.Concat(St01Code).ToArray());
+		Play.Do("wait 8", "tap Bg01_Door01", "press BtnManager.PreRightMove", "wait 2", "tap Bg03_Monitor", "wait 6", "press BtnManager.PreBackBtn", "tap Bg03_Light");
+		Play.Do(St01Code);
+		Play.TapClear(1);
 	}
 
 	[Fact]
@@ -38,28 +28,32 @@ public class Stages01To08Tests
 		Assert.False(Play.Logged("play btn_imp"));
 		Play.Do("wait 0.2");
 		Assert.Equal(Color.white, m.input.sprt[6].color);
-		Clears(1, St01Code);
+		Play.Do(St01Code);
+		Play.TapClear(1);
 	}
 
 	[Fact]
 	public void St02ClearsByWettingTheClothTwiceOverTheBucket()
 	{
 		Play.Start("st02");
-		Clears(2, "wait 4", "tap Bg01_Door01", "tap Item1", "press ItemManager.Push1", "tap Up_Juice", "tap Up_Bucket", "wait 3", "tap Up_Drug", "tap Up_Bucket", "wait 6");
+		Play.Do("wait 4", "tap Bg01_Door01", "tap Item1", "press ItemManager.Push1", "tap Up_Juice", "tap Up_Bucket", "wait 3", "tap Up_Drug", "tap Up_Bucket", "wait 6");
+		Play.TapClear(2);
 	}
 
 	[Fact]
 	public void St03ClearsByGivingTheTinmanAHeart()
 	{
 		Play.Start("st03");
-		Clears(3, "wait 4", "tap Item2", "press ItemManager.Push1", "tap St03_Screw01", "tap St03_Screw02", "tap Item1", "press ItemManager.Push1", "tap Up_Heart", "wait 6", "press BtnManager.PreBackBtn", "tap Bg03_Monitor", "wait 8");
+		Play.Do("wait 4", "tap Item2", "press ItemManager.Push1", "tap St03_Screw01", "tap St03_Screw02", "tap Item1", "press ItemManager.Push1", "tap Up_Heart", "wait 6", "press BtnManager.PreBackBtn", "tap Bg03_Monitor", "wait 8");
+		Play.TapClear(3);
 	}
 
 	[Fact]
 	public void St04ClearsByWindingTheTinmanThreeTimes()
 	{
 		Play.Start("st04");
-		Clears(4, "wait 4", "tap Item1", "press ItemManager.Push1", "tap St04_Tinman", "tap St04_Screw", "tap St04_Screw", "tap St04_Screw", "tap St04_Screw", "wait 4", "tap St04_Clear", "wait 6");
+		Play.Do("wait 4", "tap Item1", "press ItemManager.Push1", "tap St04_Tinman", "tap St04_Screw*4", "wait 4", "tap St04_Clear", "wait 6");
+		Play.TapClear(4);
 		Assert.True(Object.FindObjectOfType<ManagerSt04>().quest01.clear);	// the winding, not only St04_Clear, did it
 	}
 
@@ -67,21 +61,23 @@ public class Stages01To08Tests
 	public void St06ClearsWithTheTimetableCode()
 	{
 		Play.Start("st06");
-		Clears(6, "wait 4", "tap Bg01_Door02", "tap St06_Input_01", "tap St06_Input_02", "tap St06_Input_00", "tap St06_Input_01", "wait 6");
+		Play.Do("wait 4", "tap Bg01_Door02", "tap St06_Input_01", "tap St06_Input_02", "tap St06_Input_00", "tap St06_Input_01", "wait 6");
+		Play.TapClear(6);
 	}
 
 	[Fact]
 	public void St07ClearsBySettingTheClockHands()
 	{
 		Play.Start("st07");
-		Clears(7, new[] { "wait 4", "tap Item1", "press ItemManager.Push1", "tap St07_Dirt", "wait 2", "tap St07_Input_02" }
-			.Concat(Enumerable.Repeat("tap St07_Input_03", 11)).Concat(new[] { "wait 6" }).ToArray());
+		Play.Do("wait 4", "tap Item1", "press ItemManager.Push1", "tap St07_Dirt", "wait 2", "tap St07_Input_02", "tap St07_Input_03*11", "wait 6");
+		Play.TapClear(7);
 	}
 
 	[Fact]
 	public void St08ClearsWithEyeDropsForTheMoon()
 	{
 		Play.Start("st08");
-		Clears(8, "wait 4", "tap Item1", "press ItemManager.Push1", "tap Up_Syringe", "wait 3", "tap Up_Eye", "wait 14");
+		Play.Do("wait 4", "tap Item1", "press ItemManager.Push1", "tap Up_Syringe", "wait 3", "tap Up_Eye", "wait 14");
+		Play.TapClear(8);
 	}
 }

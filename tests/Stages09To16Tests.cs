@@ -1,21 +1,14 @@
 // Issues 4 and 5: stages 09-16 cleared from their start by the program's commands, then the clear button.
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class Stages09To16Tests
 {
-	// Goes on playing stage N by COMMANDS ("tap X*3" is three taps on X), which must start the stage-clear sequence
-	// (btn_imp), then taps Clear_Btn and checks the save.
+	// Goes on playing stage N by COMMANDS to its clear (Play.TapClear) and gives its manager.
 	static T Clears<T>(int stage, params string[] commands) where T : GameManager
 	{
-		Play.Do(commands.SelectMany(c => c.Contains('*')
-			? Enumerable.Repeat(c.Split('*')[0], int.Parse(c.Split('*')[1])) : new[] { c }).ToArray());
-		Assert.True(Play.Logged("play btn_imp"));
-		Play.Do("tap Clear_Btn", "wait 6");
-		Assert.Equal("Clear", PlayerPrefs.GetString("ClearStage" + stage));
-		Assert.Equal(stage, PlayerPrefs.GetInt("StageNo" + stage));
-		Assert.Equal(stage, PlayerPrefs.GetInt("MyScore"));
+		Play.Do(commands);
+		Play.TapClear(stage);
 		return Object.FindObjectOfType<T>();
 	}
 

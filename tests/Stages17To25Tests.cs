@@ -8,27 +8,14 @@ public class Stages17To25Tests
 	static void Run(int n, string script)
 	{
 		Play.Start("st" + n);
-		foreach (string c in ("wait 4," + script).Split(','))
-		{
-			string[] p = c.Split('*');
-			for (int i = 0; i < (p.Length > 1 ? int.Parse(p[1]) : 1); i++)
-				Play.Do(p[0]);
-		}
+		Play.Do(("wait 4," + script).Split(','));
 	}
 
-	// The puzzle's StageClear has run (its btn_imp; a bare Clear_Btn tap would save too), then the clear button saves.
+	// The clear sequence has had its time; then the clear button saves (Play.TapClear).
 	static void TapClear(int n)
 	{
 		Play.Do("wait 5");
-		Assert.True(Play.Logged("play btn_imp"));
-		Play.Do("tap Clear_Btn", "wait 6");
-		AssertCleared(n);
-	}
-
-	static void AssertCleared(int n)
-	{
-		Assert.Equal("Clear", PlayerPrefs.GetString("ClearStage" + n));
-		Assert.Equal(n, PlayerPrefs.GetInt("StageNo" + n));
+		Play.TapClear(n);
 	}
 
 	[Fact]
@@ -105,7 +92,7 @@ public class Stages17To25Tests
 		Run(25, "tap Bg01_Door01,press BtnManager.PreRightMove,tap St25_Attack*3,tap St25_Hint02,tap St25_Input_01*3,tap St25_Input_02,tap St25_Input_03,tap St25_Input_04*3,wait 8,press BtnManager.PreLeftMove,wait 16");
 		Assert.True(Play.Logged("music st25_bgm"));
 		Assert.Equal(25, PlayerPrefs.GetInt("save"));
-		AssertCleared(25);
+		Play.Saved(25);
 		Assert.Equal("Ending", Application.loadedLevelName);
 	}
 }
