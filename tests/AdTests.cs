@@ -12,12 +12,7 @@ public class AdTests
 	static AdManager Ads(System.Action build, params string[] prefs)
 	{
 		AdManager.IsExclusion = false;	// static: survives worlds, as in the game
-		Engine.Reset();
-		for (int i = 0; i + 1 < prefs.Length; i += 2)
-			PlayerPrefs.SetString(prefs[i], prefs[i + 1]);
-		Scenes.Register();
-		Engine.RegisterScene("Blank", build ?? (() => { }));
-		Engine.Load("Blank");
+		Play.Start("Blank", build ?? (() => { }), prefs);
 		return Singleton<AdManager>.Instance;
 	}
 
@@ -48,11 +43,6 @@ public class AdTests
 			if ((n && n.Shown) || (w && w.IsShown) || (i && i.IsShown) || (c && c.IsShown)) up.Add(t.name);
 		}
 		return up;
-	}
-
-	static int Count(string line)
-	{
-		return Engine.Log.FindAll(l => l == line).Count;
 	}
 
 	[Fact]
@@ -132,11 +122,11 @@ public class AdTests
 	public void InterstitialShowShowsTheChosenKind()
 	{
 		Ads(null).InterstitialShow();
-		Assert.Equal(1, Count("[ad] nend interstitial shown NEND_TEST_SPOT_ID"));
+		Assert.Equal(1, Play.Count("[ad] nend interstitial shown NEND_TEST_SPOT_ID"));
 		Ads(null, "interstitialmode", "imobile").InterstitialShow();
-		Assert.Equal(1, Count("[ad] imobile interstitial shown"));
+		Assert.Equal(1, Play.Count("[ad] imobile interstitial shown"));
 		Ads(null, "interstitialmode", "imobiletext").InterstitialShow();
-		Assert.Equal(1, Count("[ad] imobile textpopup shown"));
+		Assert.Equal(1, Play.Count("[ad] imobile textpopup shown"));
 		Ads(null, "interstitialmode", "imobile,imobiletext").InterstitialShow();
 		Assert.False(Play.Logged(" shown"));
 	}
@@ -148,11 +138,11 @@ public class AdTests
 		ad.MoreAppShow();
 		Assert.True(Play.Logged("[ad] appp wall shown"));
 		ad.InterstitialShow();	// nend is skipped, the i-mobile one still shows
-		Assert.Equal(0, Count("[ad] nend interstitial shown NEND_TEST_SPOT_ID"));
-		Assert.Equal(1, Count("[ad] imobile interstitial shown"));
+		Assert.Equal(0, Play.Count("[ad] nend interstitial shown NEND_TEST_SPOT_ID"));
+		Assert.Equal(1, Play.Count("[ad] imobile interstitial shown"));
 		ad.InterstitialShow();
-		Assert.Equal(1, Count("[ad] nend interstitial shown NEND_TEST_SPOT_ID"));
-		Assert.Equal(2, Count("[ad] imobile interstitial shown"));
+		Assert.Equal(1, Play.Count("[ad] nend interstitial shown NEND_TEST_SPOT_ID"));
+		Assert.Equal(2, Play.Count("[ad] imobile interstitial shown"));
 
 		Ads(null, "wallmode", "imobile").MoreAppShow();
 		Assert.True(Play.Logged("[ad] imobile wall shown"));

@@ -33,10 +33,7 @@ public class ComponentTests : System.IDisposable
 	// A new world in a blank scene of that name: it holds only what the test adds.
 	static void Blank(string scene = "Blank")
 	{
-		Engine.Reset();
-		Scenes.Register();
-		Engine.RegisterScene(scene, () => { });
-		Engine.Load(scene);
+		Play.Start(scene, () => { });
 	}
 
 	static T Add<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }

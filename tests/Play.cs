@@ -8,10 +8,18 @@ public static class Play
 	// Starts SCENE in a new world, with the given PlayerPrefs strings set first.
 	public static void Start(string scene, params string[] prefs)
 	{
+		Start(scene, null, prefs);
+	}
+
+	// The same, where BUILD (when given) makes what SCENE holds, as a scene file would.
+	public static void Start(string scene, System.Action build, params string[] prefs)
+	{
 		Engine.Reset();
 		for (int i = 0; i + 1 < prefs.Length; i += 2)
 			PlayerPrefs.SetString(prefs[i], prefs[i + 1]);
 		Scenes.Register();
+		if (build != null)
+			Engine.RegisterScene(scene, build);
 		Engine.Load(scene);
 	}
 
@@ -41,6 +49,12 @@ public static class Play
 		Assert.Equal("Clear", PlayerPrefs.GetString("ClearStage" + n));
 		Assert.Equal(n, PlayerPrefs.GetInt("StageNo" + n));
 		Assert.Equal(n, PlayerPrefs.GetInt("MyScore"));
+	}
+
+	// How many log lines are exactly LINE.
+	public static int Count(string line)
+	{
+		return Engine.Log.FindAll(l => l == line).Count;
 	}
 
 	// True when the log has a line containing TEXT.
