@@ -4,12 +4,10 @@ public static class GrowthPush
 	public enum Environment { Development, Production }
 
 	static int applicationId;	// 0 until Initialize
-	static Environment environment;
 
 	public static void Initialize(int applicationId, string secret, Environment environment, bool debug, string senderId)
 	{
 		GrowthPush.applicationId = applicationId;
-		GrowthPush.environment = environment;
 		StandIn.Engine.Print("[push] init " + applicationId + " " + environment);
 	}
 

@@ -1,11 +1,10 @@
-// Stand-in for the in-house i-mobile banner wrapper (ImobileAdBanner): keeps the setting entry it was given
+// Stand-in for the in-house i-mobile banner wrapper (ImobileAdBanner): keeps the banner entry it was given
 // and whether it is shown, and prints each show/hide. Never reaches a network.
 using StandIn;
 using UnityEngine;
 
 public class ImobileAdBanner : MonoBehaviour
 {
-	AdSetting.Imobile setting;
 	AdSetting.Imobile.BannerList banner;
 
 	public bool IsShown { get; private set; }
@@ -13,7 +12,6 @@ public class ImobileAdBanner : MonoBehaviour
 
 	public void SetParams(AdSetting.Imobile setting, AdSetting.Imobile.BannerList banner)
 	{
-		this.setting = setting;
 		this.banner = banner;
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for the in-house i-mobile full-screen wrapper (ImobileAdFullScreen: interstitial, wall, text popup):
-// keeps its kind and setting group, and prints each show. Never reaches a network.
+// keeps its kind, and prints each show. Never reaches a network.
 using StandIn;
 using UnityEngine;
 
@@ -12,15 +12,12 @@ public class ImobileAdFullScreen : MonoBehaviour
 		TextPopup,
 	}
 
-	AdSetting.Imobile setting;
-
 	public Type AdKind { get; private set; }
 	public int ShownCount { get; private set; }
 
 	public void SetParams(Type type, AdSetting.Imobile setting)
 	{
 		AdKind = type;
-		this.setting = setting;
 	}
 
 	public void Show()

@@ -229,9 +229,7 @@ namespace UnityEngine
 
 	public static class Handheld
 	{
-		internal static AndroidActivityIndicatorStyle style;
-
-		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { Handheld.style = style; }
+		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) {}
 		public static void StartActivityIndicator() { Engine.Print("[indicator] start"); }
 		public static void StopActivityIndicator() { Engine.Print("[indicator] stop"); }
 	}

@@ -6,11 +6,10 @@ namespace UnityEngine
 {
 	public class AudioClip : Object {}
 
+	// Nothing is drawn, so a texture offset shows nowhere.
 	public class Material : Object
 	{
-		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-
-		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
+		public void SetTextureOffset(string propertyName, Vector2 offset) {}
 	}
 
 	public class ScriptableObject : Object {}
@@ -123,11 +122,9 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		internal bool isPlaying;
-
 		public Color startColor { get; set; } = Color.white;
 		public float startLifetime { get { return 5f; } }
-		public void Play() { isPlaying = true; }
+		public void Play() {}
 	}
 
 	// Prints what a player would hear: `[audio] source play <clip>`.

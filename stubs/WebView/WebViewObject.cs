@@ -5,13 +5,12 @@ public class WebViewObject : MonoBehaviour
 {
 	public delegate void Callback(string msg);
 
-	Callback callback;	// kept, never called: no page runs here to call it
-
 	public string Url { get; private set; }
 	public (int left, int top, int right, int bottom) Margins { get; private set; }
 	public bool Visible { get; private set; }
 
-	public void Init(Callback cb) { callback = cb; }
+	// No page runs here, so nothing calls the game back.
+	public void Init(Callback cb) {}
 
 	public void LoadURLWithData(string url)
 	{
