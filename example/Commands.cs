@@ -62,12 +62,24 @@ public static class Commands
 			Engine.Print("unknown method: " + parts[0]);
 			return;
 		}
-		object[] args = parts.Length > 1
-			? new[] { Convert.ChangeType(parts[1], method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) }
-			: new object[0];
+		object[] args;
 		try
 		{
-			method.Invoke(UnityEngine.Object.FindObjectOfType(type), args);
+			args = parts.Length > 1
+				? new[] { Convert.ChangeType(parts[1], method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) }
+				: new object[0];
+		}
+		catch (Exception e) when (e is InvalidCastException || e is OverflowException)
+		{
+			Engine.Print("can't pass " + parts[1] + " to " + parts[0]);
+			return;
+		}
+		UnityEngine.Object target = UnityEngine.Object.FindObjectOfType(type);
+		if (Engine.Unstarted(target))
+			Engine.Frame();	// made at this press: its Start runs before any of its buttons can be pressed
+		try
+		{
+			method.Invoke(target, args);
 		}
 		catch (TargetInvocationException e)
 		{

@@ -87,11 +87,13 @@ public class ServerTests : IDisposable
 	public void ReviewReportAndPromoOpenTheirPages()
 	{
 		Play.Start("Title", "reviewurl", "http://store.example/app?id=9");
-		new GameObject("Review").AddComponent<Review>();
-		Play.Do("wait 0.1", "press Review.PreReview", "press Review.PreReport", "press Review.PreAsobi");
-		Assert.True(Play.Logged("[url] open http://store.example/app?id=9"));
+		Play.Do("press Review.PreReview", "press Review.PreReport", "press Review.PreAsobi");	// the blank scene makes Review at the first press
+		Assert.Equal(new[] { "[url] open http://store.example/app?id=9",
+			"[url] open mailto:support@mail.example?subject=Yume%EF%BC%9A%E4%B8%8D%E5%85%B7%E5%90%88%E5%A0%B1%E5%91%8Aver101",
+			"[url] open http://apps.example/promo" }, Engine.Log.FindAll(line => line.StartsWith("[url]")));
 		Assert.Equal(1, PlayerPrefs.GetInt("ReviewFin"));
-		Assert.True(Play.Logged("[url] open mailto:support@mail.example?subject=Yume%EF%BC%9A%E4%B8%8D%E5%85%B7%E5%90%88%E5%A0%B1%E5%91%8Aver101"));
-		Assert.True(Play.Logged("[url] open http://apps.example/promo"));
+
+		Play.Do("press AdManager.IconShow left1");	// a text the method can't take: one line, and the program goes on
+		Assert.True(Play.Logged("can't pass left1 to AdManager.IconShow"));
 	}
 }

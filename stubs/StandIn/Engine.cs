@@ -85,6 +85,9 @@ namespace StandIn
 			World++;
 		}
 
+		// True for a live behaviour whose Start has not run yet (it runs with the next Frame()).
+		public static bool Unstarted(Object o) { MonoBehaviour mb = o as MonoBehaviour; return mb != null && !mb.started && Live(mb) && mb.enabled; }
+
 		static bool Live(MonoBehaviour mb) { return !mb.isDestroyed && mb.awoken && mb.gameObject.activeInHierarchy; }
 
 		// Start (for behaviours live before this frame), the tap, Update, animations, coroutines, Invokes, the frame's end.
