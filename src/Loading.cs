@@ -6,6 +6,7 @@ public class Loading : MonoBehaviour {
 	int cnt;
 
 	void Start () {
+		StartCoroutine(InstallCheck.IEexecution());
 		Invoke("InvokeStart", 1.0f);
 	}
 	

@@ -26,28 +26,30 @@ public class ServerTests : IDisposable
 		Play.Do("wait 1");
 	}
 
-	[Fact]
-	public void ClearingAStagePostsItsNumber()
+	// The boot, as the program's Loading scene runs it, up to Title.
+	static void Boot(params string[] prefs)
 	{
-		Play.Start("st05");
-		Play.Do("wait 2", "tap Input_01", "tap Input_03", "tap Input_03", "tap Input_04", "tap Input_04", "tap Input_04", "wait 5", "tap Clear_Btn", "wait 5");
-		Assert.True(Play.Logged("[www] POST http://api.example/escape/clear_update.php"));
-		Assert.Equal(new[] { 5 }, GameServerHost.Cleared);
+		Play.Start("Loading", prefs);
+		Play.Do("wait 1.5", "press Loading.LoadingEvent", "wait 2.5", "press Loading.LoadingEvent");
+		Assert.Equal("Title", Application.loadedLevelName);
 	}
 
 	[Fact]
-	public void InstallCheckStoresTheCookieAndFailsWithoutServer()
+	public void BootPostsTheInstallIdThatTheClearLogCarriesAndGoesOnWithoutServer()
 	{
-		Play.Start("Title");
-		Run(InstallCheck.IEexecution());
+		Boot();
 		string cookie = PlayerPrefs.GetString("クッキー");
 		Assert.True(InstallCheck.IsDone);
 		Assert.Equal(32, Convert.FromBase64String(cookie).Length);	// "sm" + 20 hex, AES-encrypted
 		Assert.Equal(new[] { cookie }, GameServerHost.Installed);
+		Play.Do("load st05", "wait 2", "tap Input_01", "tap Input_03*2", "tap Input_04*3", "wait 5", "tap Clear_Btn", "wait 5");
+		Assert.True(Play.Logged("[www] POST http://api.example/escape/clear_update.php"));
+		Assert.Equal(new[] { 5 }, GameServerHost.Cleared);
+		Assert.Equal(new[] { cookie }, GameServerHost.ClearHashes);
 
 		GameServerHost.Stop(server);
 		server = null;
-		Run(InstallCheck.IEexecution());
+		Boot("クッキー", cookie);
 		Assert.False(InstallCheck.IsDone);
 		Assert.True(Play.Logged("[warning] InstallCheck--->"));
 		Assert.Equal(cookie, PlayerPrefs.GetString("クッキー"));
