@@ -76,7 +76,7 @@ public static class Commands
 		}
 		UnityEngine.Object target = UnityEngine.Object.FindObjectOfType(type);
 		if (Engine.Unstarted(target))
-			Engine.Frame();	// made at this press: its Start runs before any of its buttons can be pressed
+			Engine.Frame();	// not started yet (e.g. made at this press): its Start runs before any of its buttons can be pressed
 		try
 		{
 			method.Invoke(target, args);

@@ -99,7 +99,7 @@ namespace StandIn
 			Runtime.time = (float)(Runtime.frame * (double)FrameTime);
 			foreach(MonoBehaviour mb in Runtime.behaviours.ToArray())
 			{
-				if(mb.started || !Live(mb) || !mb.enabled || mb.addedFrame >= Runtime.frame) continue;
+				if(!Unstarted(mb) || mb.addedFrame >= Runtime.frame) continue;
 				mb.started = true;
 				Runtime.Send(mb, "Start", null);
 			}
