@@ -74,7 +74,7 @@ public class BarManager : MonoBehaviour {
 			
 			case 2://AD_BOTTOM
 			
-				BottomPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f , BottomPos_y));
+				BottomPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f , Camera.main.WorldToScreenPoint(new Vector3(0 , BottomPos_y)).y));
 				BottomBar.transform.position = new Vector3(BottomPos.x , BottomPos.y + tool_margin, BottomBar.transform.position.z);
 			
 			
@@ -88,7 +88,7 @@ public class BarManager : MonoBehaviour {
 			
 		case 3://AD_BOTH
 
-				BottomPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f , BottomPos_y));
+				BottomPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f , Camera.main.WorldToScreenPoint(new Vector3(0 , BottomPos_y)).y));
 				BottomBar.transform.position = new Vector3(BottomPos.x , BottomPos.y + tool_margin, BottomBar.transform.position.z);
 
 

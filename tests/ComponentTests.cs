@@ -411,8 +411,8 @@ public class ComponentTests : System.IDisposable
 			Listen(bar.AdWebViewIcon, bar.AdViewTop, bar.AdViewBottom, bar.Toolarea);
 			Engine.Frame();
 			bool top = ad == 1 || ad == 3, bottom = ad >= 2;
-			// The screen is 1080x1920 at 100 pixels a unit; with a bottom ad the bar rises by toolPos (and the banner's top, taken as pixels).
-			Assert.Equal(bottom ? -9.395f : -9.6f, bar.BottomBar.transform.position.y, 3);
+			// The screen is 1080x1920 at 100 pixels a unit; with a bottom ad the bar stands on the banner's top (0.5, a world value), raised by toolPos.
+			Assert.Equal(bottom ? 0.7f : -9.6f, bar.BottomBar.transform.position.y, 3);
 			Assert.Equal(top ? 9.6f : 0f, bar.AdViewTop.transform.position.y, 3);
 			Assert.Equal(bottom ? -9.6f : 0f, bar.AdViewBottom.transform.position.y, 3);
 			Assert.Equal(top, Play.Logged("AdViewTop <- DispStart"));
