@@ -882,7 +882,7 @@ public class GameManager : MonoBehaviour {
 		while(aTime < sec)
 		{
 			aTime += Time.deltaTime / 2f;
-			sprite.color = new Color (sprite.color.r, sprite.color.g, sprite.color.b, color * (sec - aTime));
+			sprite.color = new Color (sprite.color.r, sprite.color.g, sprite.color.b, color * (sec - aTime) / sec);
 			yield return 0;
 		}
 		yield return 0;
@@ -894,7 +894,7 @@ public class GameManager : MonoBehaviour {
 		while(aTime < sec)
 		{
 			aTime += Time.deltaTime / 2f;
-			sprite.color = new Color (sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);
+			sprite.color = new Color (sprite.color.r, sprite.color.g, sprite.color.b, (sec - aTime) / sec);
 			yield return 0;
 		}
 		yield return 0;
@@ -906,7 +906,7 @@ public class GameManager : MonoBehaviour {
 		while(aTime < sec)
 		{
 			aTime += Time.deltaTime / 2f;
-			sprite.color = new Color (sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);
+			sprite.color = new Color (sprite.color.r, sprite.color.g, sprite.color.b, (sec - aTime) / sec);
 			yield return 0;
 		}
 		yield return 0;
@@ -1327,7 +1327,7 @@ public class GameManager : MonoBehaviour {
 			case "purple": sprt.color = new Color(140/255f, 5/255f, 255/255f, alpha);							break;	// 紫
 			case "water": sprt.color = new Color(80/255f, 230/255f, 255/255f, alpha);							break;	// 水色
 			case "pink": sprt.color = new Color(255/255f, 60/255f, 235/255f, alpha);							break;	// ピンク
-			case "dark": sprt.color = new Color(sprt.color.r - 45/255f, sprt.color.g - 45/255f, sprt.color.b - 45/255f);	break;	// 濃い白
+			case "dark": sprt.color = new Color(sprt.color.r - 45/255f, sprt.color.g - 45/255f, sprt.color.b - 45/255f, alpha);	break;	// 濃い白
 			default: sprt.color = new Color(1f, 1f, 1f, 1f);													break;	// 白
 		}
 	}

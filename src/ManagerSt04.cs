@@ -62,6 +62,7 @@ public class ManagerSt04 : GameManager
             case "Item1":
                 hint01.sparkle_anim.Stop("Sparkle");
                 hint01.sparkle.SetActive(false);
+                hint01.item_get = true;
                 break;
             case "St04_Tinman":
                 UpScreenChange("St04_Tinman", "non");

@@ -92,7 +92,7 @@ public class ManagerSt05 : GameManager
     {
         base.BackBtnAction();
 
-        if (hint01.hint_tgl = true )
+        if (hint01.hint_tgl == true )
         {
             hint01.hint_anim.Stop("St05_Hint");
             hint01.hint_tgl = false;

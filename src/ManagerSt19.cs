@@ -131,7 +131,7 @@ public class ManagerSt19 : GameManager
 		#endregion
 		
 		#region Bg06
-		if(num != 6 && !hint02.shose_up)
+		if(num != 6)
 		{
 			if(!hint02.shose_up)
 			{

@@ -64,7 +64,7 @@ public class ParticleManager : MonoBehaviour {
 				ParticleObj[ParticleOnCnt-1].transform.parent = ParticleCamera.transform;
 				ParticleObj[ParticleOnCnt-1].name = "TouchEffect" + ParticleOnCnt;
 				ParticleObj[ParticleOnCnt-1].particleSystem.Play();
-				Destroy(GameObject.Find("TouchEffect" + ParticleOnCnt),ParticleObj[ParticleOnCnt-1].particleSystem.startLifetime);
+				Destroy(ParticleObj[ParticleOnCnt-1],ParticleObj[ParticleOnCnt-1].particleSystem.startLifetime);
 				
 				if(ParticleOnCnt == 10) {
 					ParticleOnCnt = 0;

@@ -26,6 +26,11 @@ public class TwitterBtn : MonoBehaviour {
 		WWW www = new WWW(getMessageUrl,form);
 		yield return www;
 		
+		if (!string.IsNullOrEmpty(www.error))
+		{
+			Debug.LogWarning(www.error);
+			yield break;
+		}
 		Debug.Log(www.text);
 		string format = "https://twitter.com/intent/tweet?&text={0}";
 		string url = string.Format(format, WWW.EscapeURL(www.text));

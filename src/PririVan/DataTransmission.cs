@@ -244,7 +244,7 @@ namespace PririVan
                 //通信の処理が終わるまで待機
                 yield return www;
                 //通信したデータの成否を表示
-                if (www.isDone)
+                if (string.IsNullOrEmpty(www.error))
                 {
                     Debug.Log("成功 : " + www.text);
                 }
@@ -267,7 +267,7 @@ namespace PririVan
                 //通信の処理が終わるまで待機
                 yield return www;
                 //通信したデータの成否を表示
-                if (www.isDone)
+                if (string.IsNullOrEmpty(www.error))
                 {
                     Debug.Log("成功 : " + www.text);
                 }
