@@ -169,7 +169,7 @@ public class GameManager : MonoBehaviour {
 	#region 初期化処理 ~ Start関連
 	protected virtual void Awake()
 	{
-		StageStat.Stage.SetStageState(0);
+		StageStat.Stage.SetStageState(StageStat.Stage.Bg01);
 		StagetState = StageStat.Stage.GetStageState();
 		TempCenterPos = new Vector3(0, 0, 0);
 		
@@ -291,8 +291,7 @@ public class GameManager : MonoBehaviour {
 	#region 左右移動処理
 	void StageSetUp()
 	{
-		int strage = StageNum;
-		switch(strage)
+		switch(StageNum)
 		{
 			default: StageWarp("Bg01"); break;
 		}
@@ -304,28 +303,28 @@ public class GameManager : MonoBehaviour {
 		{
 			case "Bg01":
 				PrevStageState = StageStat.Stage.GetStageState();
-				StageStat.Stage.SetStageState(0);
+				StageStat.Stage.SetStageState(StageStat.Stage.Bg01);
 				StagetState = StageStat.Stage.GetStageState();
 				StageMove(PrevStageState);
 				BgAction(1);
 				break;
 			case "Bg02":
 				PrevStageState = StageStat.Stage.GetStageState();
-				StageStat.Stage.SetStageState(1);
+				StageStat.Stage.SetStageState(StageStat.Stage.Bg02);
 				StagetState = StageStat.Stage.GetStageState();
 				StageMove(PrevStageState);
 				BgAction(2);
 				break;
 			case "Bg04":
 				PrevStageState = StageStat.Stage.GetStageState();
-				StageStat.Stage.SetStageState(3);
+				StageStat.Stage.SetStageState(StageStat.Stage.Bg04);
 				StagetState = StageStat.Stage.GetStageState();
 				StageMove(PrevStageState);
 				BgAction(4);
 				break;
 			case "Bg06":
 				PrevStageState = StageStat.Stage.GetStageState();
-				StageStat.Stage.SetStageState(5);
+				StageStat.Stage.SetStageState(StageStat.Stage.Bg06);
 				StagetState = StageStat.Stage.GetStageState();
 				StageMove(PrevStageState);
 				BgAction(6);
@@ -443,8 +442,8 @@ public class GameManager : MonoBehaviour {
 			PrevStageState = StageStat.Stage.GetStageState();
             switch (StagetState)
             {
-                case 1: BgAction(3);
-                        StageStat.Stage.SetStageState(2);
+                case StageStat.Stage.Bg02: BgAction(3);
+                        StageStat.Stage.SetStageState(StageStat.Stage.Bg03);
                         StagetState = StageStat.Stage.GetStageState();
                         break;
 				default: Debug.Log("Stage Load Error ----> Staget = " + StagetState);
@@ -459,8 +458,8 @@ public class GameManager : MonoBehaviour {
 			PrevStageState = StageStat.Stage.GetStageState();
             switch (StagetState)
             {
-                case 3: BgAction(5);
-                        StageStat.Stage.SetStageState(4);
+                case StageStat.Stage.Bg04: BgAction(5);
+                        StageStat.Stage.SetStageState(StageStat.Stage.Bg05);
                         StagetState = StageStat.Stage.GetStageState();
                         break;
                 default: Debug.Log("Stage Load Error ----> Staget = " + StagetState);
@@ -475,8 +474,8 @@ public class GameManager : MonoBehaviour {
 			PrevStageState = StageStat.Stage.GetStageState();
             switch (StagetState)
             {
-                case 5: BgAction(7);
-                        StageStat.Stage.SetStageState(6);
+                case StageStat.Stage.Bg06: BgAction(7);
+                        StageStat.Stage.SetStageState(StageStat.Stage.Bg07);
                         StagetState = StageStat.Stage.GetStageState();
                         break;
                 default: Debug.Log("Stage Load Error ----> Staget = " + StagetState);
@@ -507,8 +506,8 @@ public class GameManager : MonoBehaviour {
 			PrevStageState = StageStat.Stage.GetStageState();
             switch (StagetState)
             {
-                case 2: BgAction(2);
-                        StageStat.Stage.SetStageState(1);
+                case StageStat.Stage.Bg03: BgAction(2);
+                        StageStat.Stage.SetStageState(StageStat.Stage.Bg02);
                         StagetState = StageStat.Stage.GetStageState();
                         break;
                 default: Debug.Log("Stage Load Error ----> Staget = " + StagetState);
@@ -522,8 +521,8 @@ public class GameManager : MonoBehaviour {
 			PrevStageState = StageStat.Stage.GetStageState();
             switch (StagetState)
             {
-                case 4: BgAction(4);
-                        StageStat.Stage.SetStageState(3);
+                case StageStat.Stage.Bg05: BgAction(4);
+                        StageStat.Stage.SetStageState(StageStat.Stage.Bg04);
                         StagetState = StageStat.Stage.GetStageState();
                         break;
                 default: Debug.Log("Stage Load Error ----> Staget = " + StagetState);
@@ -537,8 +536,8 @@ public class GameManager : MonoBehaviour {
 			PrevStageState = StageStat.Stage.GetStageState();
             switch (StagetState)
             {
-                case 6: BgAction(6);
-                        StageStat.Stage.SetStageState(5);
+                case StageStat.Stage.Bg07: BgAction(6);
+                        StageStat.Stage.SetStageState(StageStat.Stage.Bg06);
                         StagetState = StageStat.Stage.GetStageState();
                         break;
                 default: Debug.Log("Stage Load Error ----> Staget = " + StagetState);
@@ -1358,7 +1357,7 @@ public class GameManager : MonoBehaviour {
 		Clear = GameObject.Find("ClearObj").GetComponent<ClearObj>();
 		
 		GameObject StageBase = GameObject.Find("StageBase");
-		ScreenSet = new GameObject[7];
+		ScreenSet = new GameObject[StageStat.Stage.MaxNum];
 		for(int i = 0; i < StageBase.transform.childCount; i++)
 		{
 			GameObject bgobj = StageBase.transform.GetChild(i).gameObject;
@@ -1398,29 +1397,29 @@ public class GameManager : MonoBehaviour {
 		fade.tk2d_collider = GameObject.Find("Tk2d_Collider");
 		
 		// 背景オブジェの一括取得
-    	com.Bg02_Faucet_anim = ScreenSet[1].transform.Find("Bg02_Faucet").gameObject.GetComponent<Animation>();
-    	com.Bg02_Light_anim = ScreenSet[1].transform.Find("Bg02_Light").gameObject.GetComponent<Animation>();
+    	com.Bg02_Faucet_anim = ScreenSet[StageStat.Stage.Bg02].transform.Find("Bg02_Faucet").gameObject.GetComponent<Animation>();
+    	com.Bg02_Light_anim = ScreenSet[StageStat.Stage.Bg02].transform.Find("Bg02_Light").gameObject.GetComponent<Animation>();
     	
-    	com.Bg03_Light_anim = ScreenSet[2].transform.Find("Bg03_Light").gameObject.GetComponent<Animation>();
-    	com.Bg03_Nurse_anim = ScreenSet[2].transform.Find("Bg03_Nurse").gameObject.GetComponent<Animation>();
+    	com.Bg03_Light_anim = ScreenSet[StageStat.Stage.Bg03].transform.Find("Bg03_Light").gameObject.GetComponent<Animation>();
+    	com.Bg03_Nurse_anim = ScreenSet[StageStat.Stage.Bg03].transform.Find("Bg03_Nurse").gameObject.GetComponent<Animation>();
     	
-    	com.Bg04_Moon_anim = ScreenSet[3].transform.Find("Bg04_Moon").gameObject.GetComponent<Animation>();
+    	com.Bg04_Moon_anim = ScreenSet[StageStat.Stage.Bg04].transform.Find("Bg04_Moon").gameObject.GetComponent<Animation>();
     	com.Bg04_Up_Moon_anim = GameObject.Find("Up_Moon").GetComponent<Animation>();
-    	com.Bg04_Light_anim = ScreenSet[3].transform.Find("Bg04_Light").gameObject.GetComponent<tk2dSpriteAnimator>();
+    	com.Bg04_Light_anim = ScreenSet[StageStat.Stage.Bg04].transform.Find("Bg04_Light").gameObject.GetComponent<tk2dSpriteAnimator>();
     	
-    	com.Bg05_Butterfly_anim = ScreenSet[4].transform.Find("Bg05_Butterfly").gameObject.GetComponent<Animation>();
-    	com.Bg05_Clock_anim = ScreenSet[4].transform.Find("Bg05_Clock").gameObject.GetComponent<Animation>();
-    	com.Bg05_Light_anim = ScreenSet[4].transform.Find("Bg05_Light").gameObject.GetComponent<tk2dSpriteAnimator>();
+    	com.Bg05_Butterfly_anim = ScreenSet[StageStat.Stage.Bg05].transform.Find("Bg05_Butterfly").gameObject.GetComponent<Animation>();
+    	com.Bg05_Clock_anim = ScreenSet[StageStat.Stage.Bg05].transform.Find("Bg05_Clock").gameObject.GetComponent<Animation>();
+    	com.Bg05_Light_anim = ScreenSet[StageStat.Stage.Bg05].transform.Find("Bg05_Light").gameObject.GetComponent<tk2dSpriteAnimator>();
     	
-    	com.Bg06_Desk_anim = ScreenSet[5].transform.Find("Bg06_Desk").gameObject.GetComponent<Animation>();
-    	com.Bg06_Student_anim = ScreenSet[5].transform.Find("Bg06_Student").gameObject.GetComponent<Animation>();
-    	com.Bg06_Scissor02_anim = ScreenSet[5].transform.Find("Bg06_Scissor02").gameObject.GetComponent<Animation>();
-    	com.Bg06_Female01_anim = ScreenSet[5].transform.Find("Bg06_Female01").gameObject.GetComponent<Animation>();
-    	com.Bg06_Female02_anim = ScreenSet[5].transform.Find("Bg06_Female02").gameObject.GetComponent<Animation>();
+    	com.Bg06_Desk_anim = ScreenSet[StageStat.Stage.Bg06].transform.Find("Bg06_Desk").gameObject.GetComponent<Animation>();
+    	com.Bg06_Student_anim = ScreenSet[StageStat.Stage.Bg06].transform.Find("Bg06_Student").gameObject.GetComponent<Animation>();
+    	com.Bg06_Scissor02_anim = ScreenSet[StageStat.Stage.Bg06].transform.Find("Bg06_Scissor02").gameObject.GetComponent<Animation>();
+    	com.Bg06_Female01_anim = ScreenSet[StageStat.Stage.Bg06].transform.Find("Bg06_Female01").gameObject.GetComponent<Animation>();
+    	com.Bg06_Female02_anim = ScreenSet[StageStat.Stage.Bg06].transform.Find("Bg06_Female02").gameObject.GetComponent<Animation>();
     	
-    	com.Bg07_BlackBoard_anim = ScreenSet[6].transform.Find("Bg07_BlackBoard").gameObject.GetComponent<Animation>();
-    	com.Bg07_Student_anim = ScreenSet[6].transform.Find("Bg07_Student").gameObject.GetComponent<Animation>();
-    	com.Bg07_Female_anim = ScreenSet[6].transform.Find("Bg07_Female").gameObject.GetComponent<Animation>();
+    	com.Bg07_BlackBoard_anim = ScreenSet[StageStat.Stage.Bg07].transform.Find("Bg07_BlackBoard").gameObject.GetComponent<Animation>();
+    	com.Bg07_Student_anim = ScreenSet[StageStat.Stage.Bg07].transform.Find("Bg07_Student").gameObject.GetComponent<Animation>();
+    	com.Bg07_Female_anim = ScreenSet[StageStat.Stage.Bg07].transform.Find("Bg07_Female").gameObject.GetComponent<Animation>();
     	
     	GameObject CommonBase = GameObject.Find("Common");
     	com.Bg23_Drip = CommonBase.transform.Find("Bg23_Drip").gameObject;
