@@ -15,8 +15,7 @@ public class InstallCheck : MonoBehaviour
 
     static InstallCheck()
     {
-        GameObject gameObject = new GameObject("InstallCheck");
-        instance = gameObject.AddComponent<InstallCheck>();
+        instance = new GameObject("InstallCheck").AddComponent<InstallCheck>();
     }
 
     public static IEnumerator IEexecution()
