@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class ClearObj : MonoBehaviour {
 
 	GameObject JointObj;
-	GameObject ToolBar;
+	GameObject NGUIRoot;
 	
 	string mode;
 	int random;
@@ -21,8 +21,8 @@ public class ClearObj : MonoBehaviour {
 		}
 		
 		
-		ToolBar = GameObject.Find("NGUI Root");
-		JointObj = ToolBar.transform.Find("Joint").gameObject;
+		NGUIRoot = GameObject.Find("NGUI Root");
+		JointObj = NGUIRoot.transform.Find("Joint").gameObject;
 	}
 	
 	public void OnMouseDown()

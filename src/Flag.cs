@@ -5,10 +5,10 @@ public class Flag<T> where T : System.IConvertible
 {
     private uint flag;
     private uint BASE_FLAG = 1;
-    private T temp;
+    private T flag_max;
     public Flag(T arg_flag_max)
     {
-        temp = arg_flag_max;
+        flag_max = arg_flag_max;
     }
     bool ErrorCheck(T num)
     {
@@ -70,8 +70,8 @@ public class Flag<T> where T : System.IConvertible
     /// <param name="arg_flag">trueならオンにする、falseならオフにする</param>
     public void SetFlag(bool arg_flag)
     {
-        var str = System.Enum.GetNames(this.temp.GetType());
-        var val = System.Enum.GetValues(this.temp.GetType());
+        var str = System.Enum.GetNames(this.flag_max.GetType());
+        var val = System.Enum.GetValues(this.flag_max.GetType());
         for (int i = 0; i < str.Length - 1; i++)
         {
             SetFlag((T)val.GetValue(i), arg_flag);
@@ -98,8 +98,8 @@ public class Flag<T> where T : System.IConvertible
     /// <returns>オンオフを配列で</returns>
     public bool[] GetFlags()
     {
-        bool[] temp_flags = new bool[(this.temp.ToInt32(null))];
-        var val = System.Enum.GetValues(this.temp.GetType());
+        bool[] temp_flags = new bool[(this.flag_max.ToInt32(null))];
+        var val = System.Enum.GetValues(this.flag_max.GetType());
         for (int i = 0; i < temp_flags.Length && i < val.Length; i++)
         {
             temp_flags[i] = GetFlag((T)val.GetValue(i));
@@ -114,11 +114,11 @@ public class Flag<T> where T : System.IConvertible
 
     public void ShowAllFlag()
     {
-        var str = System.Enum.GetNames(this.temp.GetType());
-        var val = System.Enum.GetValues(this.temp.GetType());
+        var str = System.Enum.GetNames(this.flag_max.GetType());
+        var val = System.Enum.GetValues(this.flag_max.GetType());
         for (int i = 0; i < str.Length - 1; i++)
         {
-            Debug.Log(this.temp.GetType().Name + "." + str[i] + ": " + GetFlag((T)val.GetValue(i)));
+            Debug.Log(this.flag_max.GetType().Name + "." + str[i] + ": " + GetFlag((T)val.GetValue(i)));
         }
     }
 }
