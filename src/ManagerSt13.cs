@@ -115,9 +115,9 @@ public class ManagerSt13 : GameManager
 		if(Name.Contains("St13_Input_0"))
 		{
 			AudioController.Play("btn_input");
-			int str1;//分岐用の数字を取得
-			int.TryParse(Name.Replace("St13_Input_0",string.Empty),out str1);
-			BtnInput(str1-1);
+			int num;//分岐用の数字を取得
+			int.TryParse(Name.Replace("St13_Input_0",string.Empty),out num);
+			BtnInput(num-1);
 			
 			input.cnt++;
 			if(input.cnt == input.max)

@@ -83,9 +83,9 @@ public class ManagerSt14 : GameManager
 		if(Name.Contains("St14_Input_0"))
 		{
 			AudioController.Play("st04_gear");
-			int str1;//分岐用の数字を取得
-			int.TryParse(Name.Replace("St14_Input_0",string.Empty),out str1);
-			BtnToggle(str1-1);
+			int num;//分岐用の数字を取得
+			int.TryParse(Name.Replace("St14_Input_0",string.Empty),out num);
+			BtnToggle(num-1);
 		}
 	}
 	

@@ -120,9 +120,9 @@ public class ManagerSt16 : GameManager
 		if(Name.Contains("St16_Input_0"))
 		{
 			AudioController.Play("btn_input");
-			int str1;//分岐用の数字を取得
-			int.TryParse(Name.Replace("St16_Input_0",string.Empty),out str1);
-			BtnToggle(str1-1);
+			int num;//分岐用の数字を取得
+			int.TryParse(Name.Replace("St16_Input_0",string.Empty),out num);
+			BtnToggle(num-1);
 		}
 	}
 	
