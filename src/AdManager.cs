@@ -687,7 +687,6 @@ public class AdManager : Singleton<AdManager>
 	{
 		if (nenddata.RectangleList.Count <= 0)
 			return;
-		Transform chara = transform;
 		for (int i = 0; i < nenddata.RectangleList.Count; i++)
 		{
 			AdSetting.Nend.BannerList Banner = nenddata.RectangleList[i];
@@ -699,7 +698,7 @@ public class AdManager : Singleton<AdManager>
 			
 			// Children are visited in name order. If several markers share the entry's basetag,
 			// the last one visited wins, since each one overwrites the margins.
-			foreach (Transform iter in chara.Cast<Transform>().OrderBy(t => t.name))
+			foreach (Transform iter in transform.Cast<Transform>().OrderBy(t => t.name))
 			{
 				AdSpriteBase sprite = iter.GetComponent<AdSpriteBase>();
 				if (sprite != null)
@@ -865,13 +864,12 @@ public class AdManager : Singleton<AdManager>
 			return;
 		
 		float dpi = DeviceInfo.DpiRatio;
-		Transform chara = transform;
 		if (nenddata.IconsList.Count > 0)
 		{
 			for (int i = 0; i < nenddata.IconsList.Count; i++)
 			{
 				AdSetting.Nend.IconList IconInfo = nenddata.IconsList[i];
-				foreach (Transform iter in chara.Cast<Transform>().OrderBy(t => t.name))
+				foreach (Transform iter in transform.Cast<Transform>().OrderBy(t => t.name))
 				{
 					AdSpriteBase sprite = iter.GetComponent<AdSpriteBase>();
 
@@ -931,12 +929,12 @@ public class AdManager : Singleton<AdManager>
 			_adGo.name = "NendAdIcon" + i.ToString("d2");
 			_adGo.transform.parent = transform;
 			_adGo.transform.position = Vector3.zero;
-			NendAdIcon _adBanner = _adGo.AddComponent<NendAdIcon>();
+			NendAdIcon _adIcon = _adGo.AddComponent<NendAdIcon>();
 
-			_adBanner.SetParams(IconInfo.パラメータ);
+			_adIcon.SetParams(IconInfo.パラメータ);
 
 			if (!nendicon_list.ContainsKey(IconInfo.name))
-				nendicon_list.Add(IconInfo.name, _adBanner);
+				nendicon_list.Add(IconInfo.name, _adIcon);
 		}
 		Debug.Log("Nend------->Icon Init/" + nendicon_list.Count);
 	}
@@ -1121,14 +1119,13 @@ public class AdManager : Singleton<AdManager>
 	{
 		if (webviewdata.RectangleList.Count <= 0)
 			return;
-		Transform chara = transform;
 		for (int i = 0; i < webviewdata.RectangleList.Count; i++)
 		{
 			AdSetting.WebView.BannerList Banner = webviewdata.RectangleList[i];
 			int left = 0, top = 0, right = 0, bottom = 0;
 			if (Banner.gravity == AdSetting.WebView.Gravity.CUSTOM)
 			{
-				foreach (Transform iter in chara.Cast<Transform>().OrderBy(t => t.name))
+				foreach (Transform iter in transform.Cast<Transform>().OrderBy(t => t.name))
 				{
 					AdSpriteBase sprite = iter.GetComponent<AdSpriteBase>();
 
@@ -1254,7 +1251,6 @@ public class AdManager : Singleton<AdManager>
 	/// </summary>
 	void WebViewIconInit()
 	{
-		Transform chara = transform;
 		if (webviewdata.IconList.Count > 0)
 		{
 
@@ -1262,7 +1258,7 @@ public class AdManager : Singleton<AdManager>
 			{
 				AdSetting.WebView.Icon Icon = webviewdata.IconList[i];
 
-				foreach (Transform iter in chara.Cast<Transform>().OrderBy(t => t.name))
+				foreach (Transform iter in transform.Cast<Transform>().OrderBy(t => t.name))
 				{
 					AdSpriteBase sprite = iter.GetComponent<AdSpriteBase>();
 
@@ -1311,11 +1307,11 @@ public class AdManager : Singleton<AdManager>
 			_adGo.name = "WebViewAdIcon" + i.ToString("d2");
 			_adGo.transform.parent = transform;
 			_adGo.transform.position = Vector3.zero;
-			AdWebViewIcon _adBanner = _adGo.AddComponent<AdWebViewIcon>();
-			_adBanner.Init(Icon);
+			AdWebViewIcon _adIcon = _adGo.AddComponent<AdWebViewIcon>();
+			_adIcon.Init(Icon);
 
 			if (!webviewicon_list.ContainsKey(Icon.name))
-				webviewicon_list.Add(Icon.name, _adBanner);
+				webviewicon_list.Add(Icon.name, _adIcon);
 
 		}
 		Debug.Log("WebView------->Icon Init/" + webviewicon_list.Count);
