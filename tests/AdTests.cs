@@ -1,4 +1,4 @@
-// Issue 8: AdManager's set-up and its Show/Hide paths on the ad stand-ins, built as the game gets it
+// AdManager's set-up and its Show/Hide paths on the ad stand-ins, built as the game gets it
 // (Singleton<AdManager>.Instance in a blank scene, PlayerPrefs set first).
 using System.Collections.Generic;
 using NendUnityPlugin.AD;

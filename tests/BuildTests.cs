@@ -1,4 +1,4 @@
-// Issue 2: a stage played through the game's own code on the engine stand-in.
+// A stage played through the game's own code on the engine stand-in.
 using UnityEngine;
 using Xunit;
 

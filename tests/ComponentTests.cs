@@ -1,4 +1,4 @@
-// Issue 9: the remaining components and helpers, each added to an object in a blank scene the way a scene would hold it,
+// The remaining components and helpers, each added to an object in a blank scene the way a scene would hold it,
 // then driven by its own public methods, messages or taps. The engine's log goes to the test output.
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 3: the scene flow, each scene loaded through the program's registration and driven by its commands.
+// The scene flow, each scene loaded through the program's registration and driven by its commands.
 // Blank-scene placeholders start shown; where a scene would hold an object hidden, the test hides it first.
 using StandIn;
 using UnityEngine;

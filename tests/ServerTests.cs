@@ -1,4 +1,4 @@
-// Issue 7: the game's server calls, answered by the server stand-in started here on a free loopback port.
+// The game's server calls, answered by the server stand-in started here on a free loopback port.
 using System;
 using GameServer;
 using PririVan;

@@ -1,4 +1,4 @@
-// Issue 4: stages 01-08 (st05 is in BuildTests) cleared in the program from their start, by the taps, presses and waits
+// Stages 01-08 (st05 is in BuildTests) cleared in the program from their start, by the taps, presses and waits
 // their code asks for; then Clear_Btn saves the progress.
 using UnityEngine;
 using Xunit;

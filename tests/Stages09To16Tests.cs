@@ -1,4 +1,4 @@
-// Issues 4 and 5: stages 09-16 cleared from their start by the program's commands, then the clear button.
+// Stages 09-16 cleared from their start by the program's commands, then the clear button.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Issue 5: stages 17-25 played from their start to their clear with the program's own commands.
+// Stages 17-25 played from their start to their clear with the program's own commands.
 using UnityEngine;
 using Xunit;
 
